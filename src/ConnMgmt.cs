@@ -392,6 +392,7 @@ namespace Agent
                     System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
                     string sNowDateTime = dateTimeNow.ToString("yyyy-MM-dd HH:mm:ss.fff");
 
+					SetServerInfo(false);//Must be HTTPS, after a fallback to HTTP
 					m_agentDeviceService.Url.ToString();
 
 					string credentialInfo;
