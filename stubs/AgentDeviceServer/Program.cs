@@ -74,7 +74,9 @@ class Server
     {
         DateTimeOffset now = DateTimeOffset.UtcNow;
         using RSA caKey = RSA.Create(2048);
-        CertificateRequest caRequest = new CertificateRequest("CN=AgentDeviceServer Test CA", caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        // A subject of its own: Mono's trust store names its files after the subject.
+        string caName = "CN=AgentDeviceServer Test CA " + Convert.ToHexString(RandomNumberGenerator.GetBytes(4));
+        CertificateRequest caRequest = new CertificateRequest(caName, caKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         caRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
         caRequest.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, true));
         caRequest.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(caRequest.PublicKey, false));
