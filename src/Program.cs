@@ -89,7 +89,7 @@ namespace Agent
             }
             catch (ConnMgmtException e)
             {
-                FormTCAgent.WriteLog("Connection failed: " + e.Status);
+                FormTCAgent.WriteLog("Round ended: " + e.Status);
             }
             catch (RefuseServiceException e)
             {

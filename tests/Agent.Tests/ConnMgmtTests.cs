@@ -154,9 +154,11 @@ namespace Agent.Tests
             ConnMgmt conn = Connect(5, "CARoot=" + caRoot);
 
             Assert.True(conn.InstallCARootCert());
+            X509Certificate2 ca = new X509Certificate2(caRoot);
             X509Store store = new X509Store(StoreName.Root, StoreLocation.CurrentUser);
-            store.Open(OpenFlags.ReadOnly);
-            Assert.Contains(new X509Certificate2(caRoot).Thumbprint, store.Certificates.Cast<X509Certificate2>().Select(c => c.Thumbprint));
+            store.Open(OpenFlags.ReadWrite);
+            Assert.Contains(ca.Thumbprint, store.Certificates.Cast<X509Certificate2>().Select(c => c.Thumbprint));
+            store.Remove(ca);
 
             new IniFiles(Machine.PathOf("AgentConfig.ini")).WriteString("OtherInfo", "CARoot", "");
             Assert.False(conn.InstallCARootCert());

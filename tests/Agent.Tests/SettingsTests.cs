@@ -23,6 +23,7 @@ namespace Agent.Tests
             ini.WriteString("ServerInfo", "ServerAddress", "server:443");
             Assert.Equal(new[] { "[ServerInfo]", "ServerAddress=server:443" }, File.ReadAllLines(file));
 
+            File.Delete(Machine.PathOf("created.ini"));
             new IniFiles(Machine.PathOf("created.ini"));
             Assert.True(File.Exists(Machine.PathOf("created.ini")));
         }
