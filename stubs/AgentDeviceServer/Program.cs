@@ -118,15 +118,16 @@ class Server
                     return;
                 }
                 Stream stream = client.GetStream();
+                Answers answers = Answers.Load(folder);
                 bool https = first[0] == 0x16;
                 if (https)
                 {
                     SslStream ssl = new SslStream(stream, false);
-                    bool trusted = Answers.Load(folder).Get("TLS", "Trusted", "1") != "0";
+                    bool trusted = answers.Get("TLS", "Trusted", "1") != "0";
                     ssl.AuthenticateAsServer(trusted ? trustedCertificate : selfSignedCertificate);
                     stream = ssl;
                 }
-                Handle(stream, https);
+                Handle(stream, https, answers);
                 stream.Flush();
             }
             catch (Exception e)
@@ -136,7 +137,7 @@ class Server
         }
     }
 
-    void Handle(Stream stream, bool https)
+    void Handle(Stream stream, bool https, Answers answers)
     {
         string[] head = ReadHead(stream).Split("\r\n");
         string[] requestLine = head[0].Split(' ');
@@ -156,7 +157,6 @@ class Server
         byte[] body = new byte[headers.TryGetValue("Content-Length", out string length) ? int.Parse(length) : 0];
         stream.ReadExactly(body);
 
-        Answers answers = Answers.Load(folder);
         string target = requestLine.Length > 1 ? requestLine[1] : "";
         if (target.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
         {
