@@ -127,7 +127,10 @@ class Server
                     ssl.AuthenticateAsServer(trusted ? trustedCertificate : selfSignedCertificate);
                     stream = ssl;
                 }
-                Handle(stream, https, answers);
+                while (Handle(stream, https, answers))
+                {
+                    // A 407 leaves the connection open for the request with the credentials.
+                }
                 stream.Flush();
             }
             catch (Exception e)
@@ -137,9 +140,15 @@ class Server
         }
     }
 
-    void Handle(Stream stream, bool https, Answers answers)
+    /// <summary>Answers one request; true when the connection stays open for the next one.</summary>
+    bool Handle(Stream stream, bool https, Answers answers)
     {
-        string[] head = ReadHead(stream).Split("\r\n");
+        string text = ReadHead(stream);
+        if (text == null)
+        {
+            return false;
+        }
+        string[] head = text.Split("\r\n");
         string[] requestLine = head[0].Split(' ');
         Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         foreach (string line in head.Skip(1))
@@ -167,15 +176,15 @@ class Server
             string expected = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + answers.Get("Proxy", "Password", "")));
             if (user.Length > 0 && sent != expected)
             {
-                Respond(stream, "407 Proxy Authentication Required", "Proxy-Authenticate: Basic realm=\"AgentDeviceServer\"\r\n", "text/plain", "");
-                return;
+                Respond(stream, "407 Proxy Authentication Required", "Proxy-Authenticate: Basic realm=\"AgentDeviceServer\"\r\n", "text/plain", "", true);
+                return true;
             }
             target = new Uri(target).PathAndQuery;
         }
         if (requestLine[0] != "POST" || target != ServicePath)
         {
             Respond(stream, "404 Not Found", "", "text/plain", "");
-            return;
+            return false;
         }
 
         XElement call = XDocument.Parse(Encoding.UTF8.GetString(body)).Descendants().First(e => e.Name.LocalName == "Body").Elements().First();
@@ -200,11 +209,12 @@ class Server
             default:
                 Respond(stream, "500 Internal Server Error", "", "text/xml; charset=utf-8", Envelope(
                     "<soapenv:Fault><faultcode>soapenv:Client</faultcode><faultstring>No such operation: " + method + "</faultstring></soapenv:Fault>"));
-                return;
+                return false;
         }
         string result = answer == null ? "" : "<" + method + "Return xsi:type=\"xsd:base64Binary\">" + Convert.ToBase64String(answer) + "</" + method + "Return>";
         Respond(stream, "200 OK", "", "text/xml; charset=utf-8", Envelope(
             "<ns1:" + method + "Response soapenv:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:ns1=\"" + ServiceNamespace + "\">" + result + "</ns1:" + method + "Response>"));
+        return false;
     }
 
     static string Envelope(string body)
@@ -231,17 +241,19 @@ class Server
             int b = stream.ReadByte();
             if (b < 0)
             {
-                throw new IOException("connection closed in the request head");
+                // Closed between two requests is the client's end of the connection.
+                return head.Count == 0 ? null : throw new IOException("connection closed in the request head");
             }
             head.Add((byte)b);
         }
         return Encoding.ASCII.GetString(head.ToArray(), 0, head.Count - 4);
     }
 
-    static void Respond(Stream stream, string status, string extraHeaders, string contentType, string body)
+    static void Respond(Stream stream, string status, string extraHeaders, string contentType, string body, bool keepOpen = false)
     {
         byte[] content = Encoding.UTF8.GetBytes(body);
-        Write(stream, "HTTP/1.1 " + status + "\r\n" + extraHeaders + "Content-Type: " + contentType + "\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n");
+        Write(stream, "HTTP/1.1 " + status + "\r\n" + extraHeaders + "Content-Type: " + contentType + "\r\nContent-Length: " + content.Length + "\r\n" +
+            (keepOpen ? "" : "Connection: close\r\n") + "\r\n");
         stream.Write(content);
     }
 

@@ -170,12 +170,20 @@ namespace Agent.Tests
             // ProxyPwd holds "s3cret" with the two hex digits of each byte swapped.
             Machine.Reset(5, "[ServerInfo]", "ServerAddress=agentserver.test:" + m_server.Port, "UseProxy=True", "ProxyAddress=localhost:" + m_server.Port,
                 "ProxyUser=bob", "ProxyPwd=373336275647", "[OtherInfo]", "HaveProvision=False");
-            m_server.Answers("[Proxy]", "User=bob", "Password=s3cret");
+            m_server.Answers("[Proxy]", "User=bob", "Password=s3cret", "[Provision]", "Approved=1", "CertKind=0");
 
-            new ConnMgmt().DownloadPullCert();
+            ConnMgmt conn = new ConnMgmt();
+            conn.DownloadPullCert();
+            Assert.Equal(CertKind.NoCert, conn.DownloadPullCert().CertKind);
             string[] requests = m_server.Requests();
-            Assert.Contains("proxy http://agentserver.test:" + m_server.Port + "/axis/services/AgentDevice Proxy-Authorization: user=bob password=s3cret", requests);
-            Assert.StartsWith("http checkAgentVersion ", requests.Last());
+            string[] calls = requests.Where(line => !line.StartsWith("proxy ")).ToArray();
+            Assert.Equal(2, calls.Length);
+            Assert.StartsWith("http checkAgentVersion ", calls[0]);
+            Assert.StartsWith("http exchangeDataHttpSN ", calls[1]);
+            // Each call is first sent without credentials, then again with them once the proxy asks.
+            string proxy = "proxy http://agentserver.test:" + m_server.Port + "/axis/services/AgentDevice Proxy-Authorization: ";
+            Assert.Equal(new[] { "none", "user=bob password=s3cret", calls[0], "none", "user=bob password=s3cret", calls[1] },
+                requests.Select(line => line.StartsWith(proxy) ? line.Substring(proxy.Length) : line));
         }
 
         [Fact]
