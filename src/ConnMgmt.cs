@@ -929,6 +929,8 @@ namespace Agent
 					//close the store
 					store.Close();
 
+					//a trust failure now is not met with a fallback to HTTP
+					m_installCertFlag = true;
 					bRlt = true;
 				}
  

@@ -108,6 +108,7 @@ namespace Agent
             String strCommand;
             ManagementObjectSearcher query;
             string mainAdapterMAC = "";
+            bool mainTypeFound = false;
 
             m_ipInfoList = new System.Collections.ArrayList();
             System.Collections.ArrayList indexArray = new ArrayList();
@@ -122,19 +123,20 @@ namespace Agent
                     indexArray.Add(oReturn["Index"]);
 
                     //save main adapter index
-                    if ((UInt16)oReturn["AdapterTypeID"] == 9)
+                    if (!mainTypeFound && (UInt16)oReturn["AdapterTypeID"] == 9)
                     {
                         mainAdapterMAC = (string)oReturn["MACAddress"];
-                       break;
+                        mainTypeFound = true;
+                       continue;
                     }
 
                     string caption = (string)oReturn["Caption"];
                     caption = caption.ToUpper();
                     UInt16 status = (UInt16)oReturn["NetConnectionStatus"];
                     // A connected wireless adapter only becomes the main adapter if no type-9
-                    // adapter is found later. Each later match overwrites mainAdapterMAC, so the
+                    // adapter is found. Each later match overwrites mainAdapterMAC, so the
                     // last connected wireless adapter wins.
-                    if ((caption.IndexOf("WIRELESS") >= 0) && (status == NETCONNED))
+                    if ((caption.IndexOf("WIRELESS") >= 0) && (status == NETCONNED) && !mainTypeFound)
                     {
                         mainAdapterMAC = (string)oReturn["MACAddress"];
                     }

@@ -19,9 +19,10 @@ namespace Agent
                 RegistryKey regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REG_SUB_KEY, true);
                 if (regkey == null)
                 {
-                    Registry.CurrentUser.CreateSubKey(REG_SUB_KEY);
+                    Registry.CurrentUser.CreateSubKey(REG_SUB_KEY).Close();
                     regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REG_SUB_KEY, true);
                 }
+                regkey.Close();
             }
             catch
             {
@@ -54,6 +55,7 @@ namespace Agent
                     retPrxyEnbl = "";
                 }
             }
+            regkey.Close();
 
             return retPrxyEnbl;
         }

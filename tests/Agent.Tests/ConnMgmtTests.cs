@@ -160,6 +160,12 @@ namespace Agent.Tests
             Assert.Contains(ca.Thumbprint, store.Certificates.Cast<X509Certificate2>().Select(c => c.Thumbprint));
             store.Remove(ca);
 
+            // Once it has installed its CA root, the agent meets an untrusted server with a TrustFailure, not with HTTP.
+            new IniFiles(Machine.PathOf("AgentConfig.ini")).WriteString("OtherInfo", "HaveProvision", "True");
+            m_server.Answers("[TLS]", "Trusted=0", "[Provision]", "Approved=1", "CertKind=2", "Cert=ca package");
+            Assert.Equal(ConnMgmtExceptionStatus.TrustFailure, Assert.Throws<ConnMgmtException>(() => conn.DownloadPullCert()).Status);
+            Assert.Empty(m_server.Requests());
+
             new IniFiles(Machine.PathOf("AgentConfig.ini")).WriteString("OtherInfo", "CARoot", "");
             Assert.False(conn.InstallCARootCert());
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Security.Cryptography;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Agent.Tests
@@ -29,15 +28,15 @@ namespace Agent.Tests
         [Fact]
         public void TheMainAdapterIsReportedFirst()
         {
-            // A type 9 adapter is the main one, and ends the adapter search.
-            DeviceInfo info = Network(Adapter(1, 0, "Ethernet", 2), Adapter(2, 9, "Wireless", 2), Adapter(3, 0, "Ethernet 2", 2),
+            // A type 9 adapter is the main one, before a connected wireless one after it; the adapters after it are reported too.
+            DeviceInfo info = Network(Adapter(1, 0, "Ethernet", 2), Adapter(2, 9, "Wireless", 2), Adapter(3, 0, "Wireless 2", 2),
                 Settings(1, "10.1.0.5,10.1.0.6", "|DefaultIPGateway=10.1.0.1|DNSServerSearchOrder=10.1.0.2,10.1.0.3|WINSPrimaryServer=10.1.0.4|WINSSecondaryServer=10.1.0.8"),
                 Settings(2, "10.2.0.7", "|DefaultIPGateway=10.2.0.1|DNSServerSearchOrder=10.2.0.2|WINSPrimaryServer=10.2.0.3"),
                 Settings(3, "10.3.0.9"));
-            Assert.Equal("@10.2.0.7@10.1.0.5;10.1.0.6", info.IPAddress);
-            Assert.Equal("@10.2.0.2@10.1.0.2;10.1.0.3", info.LocDns);
-            Assert.Equal("@10.2.0.3@10.1.0.4;10.1.0.8", info.Wins);
-            Assert.Equal("@10.2.0.1@10.1.0.1", info.GateWay);
+            Assert.Equal("@10.2.0.7@10.1.0.5;10.1.0.6@10.3.0.9", info.IPAddress);
+            Assert.Equal("@10.2.0.2@10.1.0.2;10.1.0.3@", info.LocDns);
+            Assert.Equal("@10.2.0.3@10.1.0.4;10.1.0.8@", info.Wins);
+            Assert.Equal("@10.2.0.1@10.1.0.1@", info.GateWay);
 
             // Without one, the last connected adapter named wireless.
             info = Network(Adapter(1, 0, "Wireless LAN", 7), Adapter(2, 0, "Ethernet", 2), Adapter(3, 0, "Mini Wireless", 2),
@@ -143,23 +142,22 @@ namespace Agent.Tests
         public void TheProxyIsTheAutoConfigUrlBeforeAManualProxy()
         {
             Machine.Reset(5);
-            RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings");
-            key.SetValue("AutoConfigURL", "http://wpad.school.test/proxy.pac");
-            key.SetValue("ProxyServer", "proxy.school.test:8080");
-            key.SetValue("ProxyEnable", "1");
+            Machine.InternetSetting("AutoConfigURL", "http://wpad.school.test/proxy.pac");
+            Machine.InternetSetting("ProxyServer", "proxy.school.test:8080");
+            Machine.InternetSetting("ProxyEnable", "1");
             try
             {
                 Assert.Equal("http://wpad.school.test/proxy.pac", new DeviceInfo().Proxy);
-                key.SetValue("AutoConfigURL", "");
+                Machine.InternetSetting("AutoConfigURL", "");
                 Assert.Equal("proxy.school.test:8080", new DeviceInfo().Proxy);
-                key.SetValue("ProxyEnable", "0");
+                Machine.InternetSetting("ProxyEnable", "0");
                 Assert.Equal("", new DeviceInfo().Proxy);
             }
             finally
             {
-                key.SetValue("AutoConfigURL", "");
-                key.SetValue("ProxyServer", "");
-                key.SetValue("ProxyEnable", "0");
+                Machine.InternetSetting("AutoConfigURL", "");
+                Machine.InternetSetting("ProxyServer", "");
+                Machine.InternetSetting("ProxyEnable", "0");
             }
         }
     }

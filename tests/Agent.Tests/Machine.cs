@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Microsoft.Win32;
 using Xunit;
 
 // The tests share the files next to the program (AgentConfig.ini, wmi.txt, wlan.txt, TPM.ini).
@@ -28,6 +29,33 @@ namespace Agent.Tests
         public static void Delete(string name)
         {
             File.Delete(PathOf(name));
+        }
+
+        /// <summary>
+        /// Sets (or, for null, deletes) a value of the user's Internet Settings through a key of its
+        /// own: under Mono, once the agent closes its key, another open key of that path is unusable.
+        /// </summary>
+        public static void InternetSetting(string name, object value, RegistryValueKind kind = RegistryValueKind.String)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings"))
+            {
+                if (value == null)
+                {
+                    key.DeleteValue(name, false);
+                }
+                else
+                {
+                    key.SetValue(name, value, kind);
+                }
+            }
+        }
+
+        public static object InternetSetting(string name)
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings"))
+            {
+                return key.GetValue(name);
+            }
         }
 
         /// <summary>

@@ -75,24 +75,23 @@ namespace Agent.Tests
         [Fact]
         public void ProxyServerInfoWritesItsDefaultsAndReadsOnlyOneAsEnabled()
         {
-            RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings");
             foreach (string name in new[] { "ProxyEnable", "ProxyServer", "AutoConfigURL" })
             {
-                key.DeleteValue(name, false);
+                Machine.InternetSetting(name, null);
             }
             ProxyServerInfo info = new ProxyServerInfo();
 
             Assert.False(info.ProxyEnable);
             Assert.Equal("", info.ProxyServer);
             Assert.Equal("", info.AutoConfigURL);
-            Assert.Equal("0", key.GetValue("ProxyEnable"));
-            Assert.Equal("", key.GetValue("AutoConfigURL"));
+            Assert.Equal("0", Machine.InternetSetting("ProxyEnable"));
+            Assert.Equal("", Machine.InternetSetting("AutoConfigURL"));
 
-            key.SetValue("ProxyEnable", 1, RegistryValueKind.DWord);
+            Machine.InternetSetting("ProxyEnable", 1, RegistryValueKind.DWord);
             Assert.True(info.ProxyEnable);
-            key.SetValue("ProxyEnable", "2");
+            Machine.InternetSetting("ProxyEnable", "2");
             Assert.False(info.ProxyEnable);
-            key.SetValue("ProxyEnable", "0");
+            Machine.InternetSetting("ProxyEnable", "0");
         }
 
         /// <summary>
