@@ -15,6 +15,7 @@ namespace Agent.Tests
     {
         public const string Mac = "00:1A:2B:3C:4D:5E";
         public const string MacHwid = "001A2B3C4D5E";
+        const string InternetSettings = "Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings";
 
         public static string PathOf(string name)
         {
@@ -37,7 +38,7 @@ namespace Agent.Tests
         /// </summary>
         public static void InternetSetting(string name, object value, RegistryValueKind kind = RegistryValueKind.String)
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings"))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InternetSettings))
             {
                 if (value == null)
                 {
@@ -52,7 +53,7 @@ namespace Agent.Tests
 
         public static object InternetSetting(string name)
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Internet Settings"))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(InternetSettings))
             {
                 return key.GetValue(name);
             }
