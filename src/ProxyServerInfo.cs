@@ -34,30 +34,30 @@ namespace Agent
             RegistryKey regkey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REG_SUB_KEY, true);
             // A missing value reads as empty. A DWORD value comes back as its decimal text, e.g. 1
             // as "1".
-            string retPrxyEnbl = regkey.GetValue(strKey, "").ToString();
-            if (retPrxyEnbl == null || retPrxyEnbl.Length == 0)
+            string strValue = regkey.GetValue(strKey, "").ToString();
+            if (strValue == null || strValue.Length == 0)
             {
                 // Only these three names get a default written back, stored as string values. Any
                 // other name just returns empty.
                 if (strKey.CompareTo("ProxyEnable") == 0)
                 {
                     regkey.SetValue(strKey, "0");
-                    retPrxyEnbl = "0";
+                    strValue = "0";
                 }
                 if (strKey.CompareTo("ProxyServer") == 0)
                 {
                     regkey.SetValue(strKey, "");
-                    retPrxyEnbl = "";
+                    strValue = "";
                 }
                 if (strKey.CompareTo("AutoConfigURL") == 0)
                 {
                     regkey.SetValue(strKey, "");
-                    retPrxyEnbl = "";
+                    strValue = "";
                 }
             }
             regkey.Close();
 
-            return retPrxyEnbl;
+            return strValue;
         }
                 
         public bool ProxyEnable
@@ -81,8 +81,7 @@ namespace Agent
         {
             get
             {
-                string retPrxyEnbl = GetValue("ProxyServer");
-                return retPrxyEnbl;
+                return GetValue("ProxyServer");
             }
         }
 
@@ -90,8 +89,7 @@ namespace Agent
         {
             get
             {
-                string retPrxyEnbl = GetValue("AutoConfigURL");
-                return retPrxyEnbl;
+                return GetValue("AutoConfigURL");
             }
         }
     }
