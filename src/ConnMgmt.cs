@@ -156,8 +156,7 @@ namespace Agent
 			if (bzData.Length > 0)
 			{
 				//contain Errcode infos
-				int i = 0;
-				switch ((Protocol_Errcode)bzData[i])
+				switch ((Protocol_Errcode)bzData[0])
 				{
 					case Protocol_Errcode.Successful:
 						break;
@@ -186,8 +185,7 @@ namespace Agent
 			if (bzData.Length > 0)
 			{
 				//contain Stolen infos
-				int i = 0;
-				switch ((Protocol_StolenInfo)bzData[i])
+				switch ((Protocol_StolenInfo)bzData[0])
 				{
 					case Protocol_StolenInfo.Normal:
 						m_currentState.DeviceStolen = false;
@@ -205,9 +203,7 @@ namespace Agent
 		{
 			if (bzData.Length > 0)
 			{
-				int i = 0;
-                OtherInfo info = new OtherInfo();
-				switch ((Protocol_ApprovedFlag)bzData[i])
+				switch ((Protocol_ApprovedFlag)bzData[0])
 				{
 					case Protocol_ApprovedFlag.NotApproved:
 					case Protocol_ApprovedFlag.Approved:
@@ -223,8 +219,7 @@ namespace Agent
 			if (bzData.Length > 0)
 			{
 				//contain BootTick infos
-				int i = 0;
-				switch ((Protocol_RefuseInfo)bzData[i])
+				switch ((Protocol_RefuseInfo)bzData[0])
 				{
 					case Protocol_RefuseInfo.BootTickRefuse:
 						m_currentState.RefuseService = true;
@@ -261,8 +256,7 @@ namespace Agent
 			if (bzData.Length > 0)
 			{
 				//contain certkind infos
-				int i = 0;
-				switch ((Protocol_CertKind)bzData[i])
+				switch ((Protocol_CertKind)bzData[0])
 				{
 					case Protocol_CertKind.NoCert:
 						m_bootCert.CertKind = CertKind.NoCert;
@@ -293,8 +287,7 @@ namespace Agent
             if (bzData.Length > 0)
             {
                 //contain certkind infos
-                int i = 0;
-                switch ((Protocol_CertKind)bzData[i])
+                switch ((Protocol_CertKind)bzData[0])
                 {
                     case Protocol_CertKind.NoCert:
                         m_bootCert.CertKind = CertKind.NoCert;
@@ -316,8 +309,7 @@ namespace Agent
 			bool flag = false;
 			if (bzData.Length > 0)
 			{
-				int i = 0;
-				switch ((Protocol_ExpireInfoExist)bzData[i])
+				switch ((Protocol_ExpireInfoExist)bzData[0])
 				{
 					case Protocol_ExpireInfoExist.Exist:
 						flag = true;
@@ -393,7 +385,6 @@ namespace Agent
                     string sNowDateTime = dateTimeNow.ToString("yyyy-MM-dd HH:mm:ss.fff");
 
 					SetServerInfo(false);//Must be HTTPS, after a fallback to HTTP
-					m_agentDeviceService.Url.ToString();
 
 					string credentialInfo;
 					TCEngine tCEngine = new TCEngine();
@@ -935,15 +926,10 @@ namespace Agent
 				}
  
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                e.Message.ToString();
                 bRlt = false;
             }
-			catch
-			{
-				bRlt = false;
-			}
 			return bRlt;
 		}
 
