@@ -403,14 +403,14 @@ namespace Agent
 							int upgradePacketLength = credentialResult[0];
 							int downloadFlag = credentialResult[1];
 
-							if (upgradePacketLength > 2 && downloadFlag == 1)
+							if (upgradePacketLength > 2 && downloadFlag == DownloadNew)
 							{
 								byte[] UpgradePacket = new byte[upgradePacketLength - 1];
 								Array.Copy(credentialResult, 2, UpgradePacket, 0, upgradePacketLength - 2);
 
 								showDownloadMsg(UpgradePacket);
 							}
-								   else if (downloadFlag == 0)
+								   else if (downloadFlag == NODownload)
 							{
 								FormTCAgent.WriteLog("No need download new version.");
 							}
@@ -657,14 +657,14 @@ namespace Agent
 						int upgradePacketLength = credentialResult[0];
 						int downloadFlag = credentialResult[1];
 
-						if (upgradePacketLength > 2 && downloadFlag == 1)
+						if (upgradePacketLength > 2 && downloadFlag == DownloadNew)
 						{
 							byte[] UpgradePacket = new byte[upgradePacketLength - 1];
 							Array.Copy(credentialResult, 2, UpgradePacket, 0, upgradePacketLength - 2);
 
 							showDownloadMsg(UpgradePacket);
 						}
-                                else if (downloadFlag == 0)
+                                else if (downloadFlag == NODownload)
 						{
 							FormTCAgent.WriteLog("No need download new version.");
 						}
