@@ -374,7 +374,7 @@ namespace Agent
 
 				if ( ! info.HaveProvision ) {
 					try { 
-						DownLoadProvisonPacket(DOWNLOADKIND_PROVISION);
+						DownloadProvisionPacket(DOWNLOADKIND_PROVISION);
 					} catch(System.Exception ex)
 					{
 						throw(ex);
@@ -600,7 +600,7 @@ namespace Agent
 					if (!provisionInfo.HaveProvision)
 					{
 						try {
-							DownLoadProvisonPacket(DOWNLOADKIND_PROVISION);
+							DownloadProvisionPacket(DOWNLOADKIND_PROVISION);
 						} catch(System.Exception ex)
 						{
 							throw(ex);
@@ -609,7 +609,7 @@ namespace Agent
 					else
 					{
 						try {
-							DownLoadProvisonPacket(DOWNLOADKIND_CA);
+							DownloadProvisionPacket(DOWNLOADKIND_CA);
 						} catch(System.Exception ex)
 						{
 							throw(ex);
@@ -626,7 +626,7 @@ namespace Agent
 
         }
 
-        public void DownLoadProvisonPacket(int packettype)
+        public void DownloadProvisionPacket(int packettype)
         {
             try {
                 DateTime dateTimeNow = DateTime.Now;
