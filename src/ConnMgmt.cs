@@ -572,9 +572,9 @@ namespace Agent
 						{
 							throw new ConnMgmtException(ConnMgmtExceptionStatus.ReturnDataInvalidation);
 						}
-						byte[] certlength = new byte[2];
-						Array.Copy(certResult, byteoffset, certlength, 0, 2);
-						short certLength = BitConverter.ToInt16(certlength, 0);
+						byte[] certLengthBytes = new byte[2];
+						Array.Copy(certResult, byteoffset, certLengthBytes, 0, 2);
+						short certLength = BitConverter.ToInt16(certLengthBytes, 0);
 						byteoffset += 2;
 						if (certLength <= 0 || certResult.Length < byteoffset + certLength)
 						{
@@ -809,9 +809,9 @@ namespace Agent
 					{
 						throw new ConnMgmtException(ConnMgmtExceptionStatus.ReturnDataInvalidation);
 					}
-					byte[] certlength = new byte[2];
-					Array.Copy(provisionResult, byteoffset, certlength, 0, 2);
-					short certLength = BitConverter.ToInt16(certlength, 0);
+					byte[] certLengthBytes = new byte[2];
+					Array.Copy(provisionResult, byteoffset, certLengthBytes, 0, 2);
+					short certLength = BitConverter.ToInt16(certLengthBytes, 0);
 					byteoffset += 2;
 
 					if (certLength <= 0 || provisionResult.Length < byteoffset + certLength)
