@@ -778,10 +778,10 @@ namespace Agent
                     FormTCAgent.WriteLog("-----Record Win32_ComputerSystemProduct info.------");
 
                     SelectQuery mysq = new SelectQuery("Select * From Win32_ComputerSystemProduct");
-                    ManagementObjectSearcher searcher0 = new ManagementObjectSearcher(mysq);
+                    ManagementObjectSearcher searcher = new ManagementObjectSearcher(mysq);
                     // Only the first instance with a non-null IdentifyingNumber is used. A failed
                     // query is logged and returns "".
-                    foreach (ManagementObject reObj in searcher0.Get())
+                    foreach (ManagementObject reObj in searcher.Get())
                     {
                         if (reObj["IdentifyingNumber"] != null)
                         {
@@ -812,10 +812,10 @@ namespace Agent
                     FormTCAgent.WriteLog("-----Record ComputerSystemProduct info.------");
 
                     SelectQuery mysq = new SelectQuery("Select * From Win32_ComputerSystemProduct");
-                    ManagementObjectSearcher searcher0 = new ManagementObjectSearcher(mysq);
+                    ManagementObjectSearcher searcher = new ManagementObjectSearcher(mysq);
                     // Only the first instance with a non-null Version is used. A failed query
                     // returns "".
-                    foreach (ManagementObject reObj in searcher0.Get())
+                    foreach (ManagementObject reObj in searcher.Get())
                     {
                         if (reObj["Version"] != null)
                         {
@@ -846,10 +846,10 @@ namespace Agent
                     FormTCAgent.WriteLog("-----Record ComputerSystemProduct info.------");
 
                     SelectQuery mysq = new SelectQuery("Select * From Win32_ComputerSystemProduct");
-                    ManagementObjectSearcher searcher0 = new ManagementObjectSearcher(mysq);
+                    ManagementObjectSearcher searcher = new ManagementObjectSearcher(mysq);
                     // Only the first instance with a non-null UUID is used. A failed query returns
                     // "".
-                    foreach (ManagementObject reObj in searcher0.Get())
+                    foreach (ManagementObject reObj in searcher.Get())
                     {
                         if (reObj["UUID"] != null)
                         {
@@ -879,10 +879,10 @@ namespace Agent
                 {
                     FormTCAgent.WriteLog("-----------Record Win32_BaseBoard info.----------");
                     SelectQuery mysq = new SelectQuery("Select * From Win32_BaseBoard");
-                    ManagementObjectSearcher searcher0 = new ManagementObjectSearcher(mysq);
+                    ManagementObjectSearcher searcher = new ManagementObjectSearcher(mysq);
                     // Only the first baseboard with a non-null Manufacturer is used. A failed
                     // query returns "".
-                    foreach (ManagementObject reObj in searcher0.Get())
+                    foreach (ManagementObject reObj in searcher.Get())
                     {
                         if (reObj["Manufacturer"] != null)
                         {
