@@ -874,7 +874,7 @@ namespace Agent
         {
             get
             {
-                string Fabrikant = "";
+                string strManufacturer = "";
                 try
                 {
                     FormTCAgent.WriteLog("-----------Record Win32_BaseBoard info.----------");
@@ -886,9 +886,9 @@ namespace Agent
                     {
                         if (reObj["Manufacturer"] != null)
                         {
-                            Fabrikant = reObj["Manufacturer"].ToString();
-                            Fabrikant = Fabrikant.Trim();
-                            FormTCAgent.WriteLog("Manufacturer:" + Fabrikant);
+                            strManufacturer = reObj["Manufacturer"].ToString();
+                            strManufacturer = strManufacturer.Trim();
+                            FormTCAgent.WriteLog("Manufacturer:" + strManufacturer);
                             break;
                         }
                     }
@@ -898,7 +898,7 @@ namespace Agent
                     FormTCAgent.WriteLog("Error while get Manufacturer:" + err.Message);
                 }
 
-                return Fabrikant;
+                return strManufacturer;
             }
         }
 
