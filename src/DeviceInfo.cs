@@ -930,17 +930,17 @@ namespace Agent
                         tmpData[i] = m_objTpmCtrl.PubKey[28 + i];
                     }
 
-                    byte[] byteCommSign = RSASign(tmpData);
+                    byte[] byteHash = SHA1Hash(tmpData);
 
                     strSpecialNum = "";
-                    for (int i = 0; i < byteCommSign.Length; i++)
+                    for (int i = 0; i < byteHash.Length; i++)
                     {
                         // Builds a 4-bit value from bits 6, 4, 2 and 0 of each byte and writes it
                         // as one hex digit. For example, 0x55 (01010101) gives "1111", written as
                         // "f", and 0xAA gives "0000", written as "0". The output therefore has one
-                        // character per byte of byteCommSign.
-                        string bin1 = (byteCommSign[i] >> 6 & 1).ToString() + (byteCommSign[i] >> 4 & 1).ToString() + 
-                            (byteCommSign[i] >> 2 & 1).ToString() + (byteCommSign[i] & 1).ToString();
+                        // character per byte of byteHash.
+                        string bin1 = (byteHash[i] >> 6 & 1).ToString() + (byteHash[i] >> 4 & 1).ToString() + 
+                            (byteHash[i] >> 2 & 1).ToString() + (byteHash[i] & 1).ToString();
                         strSpecialNum += string.Format("{0:x}", Convert.ToInt32(bin1, 2));
                     }
 
@@ -957,23 +957,12 @@ namespace Agent
         #region hash with SHA1
 
         /// <summary>
-        /// Returns the 20-byte SHA1 digest of data2sign, so SpecialNum is always 20 hex characters.
-        /// The RSA objects created here do not affect the returned bytes.
+        /// Returns the 20-byte SHA1 digest of data2hash, so SpecialNum is always 20 hex characters.
         /// </summary>
-        private static byte[] RSASign(byte[] data2sign)
+        private static byte[] SHA1Hash(byte[] data2hash)
         {
-             CspParameters csp = new CspParameters();
-            RSACryptoServiceProvider rsa1 = new RSACryptoServiceProvider();
-            RSAPKCS1SignatureFormatter RSAFormatter = new RSAPKCS1SignatureFormatter(rsa1);
-        
-            RSAFormatter.SetHashAlgorithm("SHA1");
-        
             SHA1Managed hash = new SHA1Managed();
-            byte[] hashvalue = hash.ComputeHash(data2sign);
-        
-            rsa1.Clear();
-        
-            return hashvalue;
+            return hash.ComputeHash(data2hash);
         }
 
         #endregion hash with SHA1
