@@ -429,7 +429,7 @@ namespace Agent
                     if ((portNumber != null) && (portNumber.CompareTo("") != 0))
                     {
                         proxy += SPLITFLAG;
-                        proxy += ((ProxyInfo)this.m_proxyList[0]).portNumber;
+                        proxy += portNumber;
                     }
                 }
                 return proxy;
@@ -732,11 +732,10 @@ namespace Agent
         { 
             get
             {
-                string tmpVer = System.Windows.Forms.Application.ProductVersion.ToString();
+                string tmpVer = System.Windows.Forms.Application.ProductVersion;
                 //Pad the last part to three digits
-                string strTmpVersion = tmpVer;
                 char[] delimiter = { '.' };
-                String[] strSplit = strTmpVersion.Split(delimiter);
+                String[] strSplit = tmpVer.Split(delimiter);
 
                 if (4 == strSplit.Length)
                 {
