@@ -30,7 +30,7 @@ namespace Agent
                 m_iniSource = new IniFiles(tcsvrfilepath, false);
                 
                 // The agent configuration file is looked for in the application's base directory.
-                string exepath = System.AppDomain.CurrentDomain.BaseDirectory.ToString();
+                string exepath = System.AppDomain.CurrentDomain.BaseDirectory;
                 exepath += "AgentConfig.ini";
 
                 m_iniDest = new IniFiles(exepath);

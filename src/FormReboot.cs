@@ -232,7 +232,7 @@ namespace Agent
         protected override void WndProc(ref Message m)
         {
             //禁用ALT+F4组合键关闭窗口
-            if (m.Msg == (int)0x0112 && (int)m.WParam == 61536)
+            if (m.Msg == 0x0112 && (int)m.WParam == 61536)
             {
                 //屏蔽关闭窗口消息
                 return;
